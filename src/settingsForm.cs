@@ -230,9 +230,8 @@ namespace shutdownBlocker
             int SecondsSince1970 = System.BitConverter.ToInt32(b, i + LinkerTimestampOffset);
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0);
             dt = dt.AddSeconds(SecondsSince1970);
-            // Only the whole-hour part of the UTC offset is added, so a +5:30 zone gives local
-            // time minus 30 minutes.
-            dt = dt.AddHours(TimeZone.CurrentTimeZone.GetUtcOffset(dt).Hours);
+            // The whole UTC offset is added, minutes included, to give local time.
+            dt = dt.Add(TimeZone.CurrentTimeZone.GetUtcOffset(dt));
             return dt;
         }
 
