@@ -95,19 +95,24 @@ namespace shutdownBlocker
                         if (!checkForTask()) // fallback for some reason if this failed
                         {
                             log.add("WARNING: Creating scheduled task failed; Falling back to 'Run' key for auto-start. This will not run elevated!", logPriority.Standard);
-                            RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run",true);
-                            // The quoted path and flags match the command line the scheduled task
-                            // is given, so both start paths launch the same way.
-                            rKey.SetValue(appName, "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -starthidden -block", RegistryValueKind.String);
+                            using (RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run",true))
+                            {
+                                // The quoted path and flags match the command line the scheduled task
+                                // is given, so both start paths launch the same way.
+                                rKey.SetValue(appName, "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -starthidden -block", RegistryValueKind.String);
+                            }
                         }
                     }
                 } else {
                     if (checkForTask())
                     {
                         removeTask();   // remove task
-                        // The Run value is deleted together with the task. A missing value does
-                        // not throw because the second argument is false.
-                        RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run",true);
+                    }
+                    // The Run value is deleted whether or not a task was found, as the Run key
+                    // fallback makes none. A missing value does not throw because the second
+                    // argument is false.
+                    using (RegistryKey rKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run",true))
+                    {
                         rKey.DeleteValue(appName,false);
                     }
                 }

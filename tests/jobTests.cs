@@ -96,16 +96,24 @@ namespace shutdownBlocker.Tests
             Process.Start("chmod", "+x " + Path.Combine(bin, "schtasks")).WaitForExit();
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-            RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+            // The key is read afresh each time, as another process would see it.
+            string run = @"Software\Microsoft\Windows\CurrentVersion\Run";
+            Registry.CurrentUser.CreateSubKey(run).Close();
             try
             {
-                ok(openSettings(start()), "startWithWinCheck", true);
-                Assert.Equal("\"" + Application.ExecutablePath + "\" -starthidden -block", run.GetValue("shutdownBlocker"));
+                settingsForm form = openSettings(start());
+                ok(form, "startWithWinCheck", true);
+                Assert.Equal("\"" + Application.ExecutablePath + "\" -starthidden -block", Registry.GetValue(@"HKEY_CURRENT_USER\" + run, "shutdownBlocker", null));
+
+                // With no task to remove, unticking still removes the Run value.
+                openSettings(form.parentForm);
+                ok(form, "startWithWinCheck", false);
+                Assert.Null(Registry.GetValue(@"HKEY_CURRENT_USER\" + run, "shutdownBlocker", null));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
-                run.DeleteValue("shutdownBlocker", false);
+                Registry.CurrentUser.OpenSubKey(run, true).DeleteValue("shutdownBlocker", false);
             }
         }
 
