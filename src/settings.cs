@@ -23,8 +23,8 @@ namespace shutdownBlocker
         {
             // GetFields returns only public static fields here, so every public field becomes a
             // saved setting. settingMeta is skipped by name because it is the registry itself.
-            List<FieldInfo> settingsFormMembers = typeof(settings).GetFields().ToList();
-            foreach (FieldInfo f in settingsFormMembers)
+            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
+            foreach (FieldInfo f in settingsFields)
             {
                 if (f.Name == "settingMeta") continue;
                 string meta = "; " + f.Name + "; Type: " + f.FieldType.ToString().Replace("System.", "")
@@ -42,8 +42,8 @@ namespace shutdownBlocker
         {
             // Names are matched case-insensitively, so the ini keys may use any casing.
             settingName = settingName.ToLower();
-            List<FieldInfo> settingsFormMembers = typeof(settings).GetFields().ToList();
-            foreach (FieldInfo f in settingsFormMembers)
+            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
+            foreach (FieldInfo f in settingsFields)
             {
                 if (f.Name == "settingMeta") continue;
                 if (f.Name.ToLower() == settingName)
@@ -60,8 +60,8 @@ namespace shutdownBlocker
         public static bool setSetting(string settingName, string value)
         {
             settingName = settingName.ToLower();
-            List<FieldInfo> settingsFormMembers = typeof(settings).GetFields().ToList();
-            foreach (FieldInfo f in settingsFormMembers)
+            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
+            foreach (FieldInfo f in settingsFields)
             {
                 if (f.Name == "settingMeta") continue;
                 if (f.Name.ToLower() == settingName)
@@ -113,8 +113,8 @@ namespace shutdownBlocker
         public static string getSetting(string settingName)
         {
             settingName = settingName.ToLower();
-            List<FieldInfo> settingsFormMembers = typeof(settings).GetFields().ToList();
-            foreach (FieldInfo f in settingsFormMembers)
+            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
+            foreach (FieldInfo f in settingsFields)
             {
                 if (f.Name == "settingMeta") continue;
                 if (f.Name.ToLower() == settingName)
@@ -128,7 +128,7 @@ namespace shutdownBlocker
 
         public static void save(string fileName, string prependText = "")
         {
-            List<FieldInfo> settingsFormMembers = typeof(settings).GetFields().ToList();
+            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
             string fileString = "";
 
             if (File.Exists(fileName))
