@@ -66,8 +66,7 @@ namespace shutdownBlocker
                 if (f.Name == "settingMeta") continue;
                 if (f.Name.ToLower() == settingName)
                 {
-                    string fldType = f.FieldType.ToString();
-                    switch (fldType)
+                    switch (f.FieldType.ToString())
                     {
                         case "System.String":
                             f.SetValue(typeof(settings), value);
@@ -128,7 +127,6 @@ namespace shutdownBlocker
 
         public static void save(string fileName, string prependText = "")
         {
-            List<FieldInfo> settingsFields = typeof(settings).GetFields().ToList();
             string fileString = "";
 
             if (File.Exists(fileName))
